@@ -296,7 +296,7 @@ namespace StarPrism
             ImageConverterEventArgs args = (ImageConverterEventArgs)e.UserState;
             progressBar.Maximum = args.MaxProgress;
             progressBar.Value = args.CurrentProgress + 1;
-            statusLabel.Text = StateTexts[(int)args.State] + " (" + (args.CurrentProgress + 1) + "/" + args.MaxProgress + ")";
+            statusLabel.Text = StateTexts[(int)args.State];
         }
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
