@@ -23,7 +23,7 @@ namespace StarPrism
             }
             set
             {
-                base.Value = (decimal)value;
+                base.Value = value;
             }
         }
 
@@ -39,7 +39,7 @@ namespace StarPrism
             {
                 // Set Maximum before Value: the base control throws if Value lies outside
                 // Minimum..Maximum.
-                base.Maximum = (decimal)value;
+                base.Maximum = value;
             }
         }
 
@@ -53,7 +53,7 @@ namespace StarPrism
             }
             set
             {
-                base.Minimum = (decimal)value;
+                base.Minimum = value;
             }
         }
 
