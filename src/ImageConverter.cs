@@ -123,8 +123,8 @@ namespace StarPrism
                     int sumr = 0;
                     int sumg = 0;
                     int sumb = 0;
-                    // This first-row loop is overwritten by the y = 0 pass below; row 1 is rebuilt
-                    // from the zero row 0.
+                    // This first row's sums stay in the table's row 0 and so are added to every row
+                    // below; the same offset in each column cancels in the box sums.
                     for (int x = 0; x < src.Width; x++)
                     {
                         Color c = src.GetPixel(x, 0);
